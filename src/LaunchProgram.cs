@@ -19,10 +19,9 @@ namespace LaunchPortPS
 
                 foreach (String argument in args)
                 {
-                    // Arguments are rejoined with single spaces and no quoting, so an argument
-                    // containing spaces reaches the child as several arguments. The trailing space
-                    // is harmless.
-                    strCommandLineArgs += argument + " ";
+                    // Arguments are rejoined with single spaces; one that contains a space goes in
+                    // double quotes, so it reaches the child whole. The trailing space is harmless.
+                    strCommandLineArgs += (argument.Contains(" ") ? "\"" + argument + "\"" : argument) + " ";
                 }
 
                 // Matches only when both words were passed with exactly one space between them;

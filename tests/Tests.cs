@@ -23,7 +23,7 @@ public class LauncherTests
 
     static string Launch(string launcher)
     {
-        Process proc = Process.Start(new ProcessStartInfo(launcher, "-File script.ps1") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+        Process proc = Process.Start(new ProcessStartInfo(launcher, "-File \"my script.ps1\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
         proc.StandardInput.Close();
         return proc.StandardOutput.ReadToEnd();
     }
@@ -44,7 +44,7 @@ public class LauncherTests
     public void StartsShellWithArguments(string version, string shell, bool devpath)
     {
         SetVersion(version);
-        Assert.Contains(shell + " [-File] [script.ps1] DEVPATH=" + (devpath ? Path.GetDirectoryName(Launcher) : "") + "\n", Launch(Launcher));
+        Assert.Contains(shell + " [-File] [my script.ps1] DEVPATH=" + (devpath ? Path.GetDirectoryName(Launcher) : "") + "\n", Launch(Launcher));
     }
 
     [Fact]

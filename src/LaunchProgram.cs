@@ -20,7 +20,8 @@ namespace LaunchPortPS
                 foreach (String argument in args)
                 {
                     // Arguments are rejoined with single spaces; one that contains a space goes in
-                    // double quotes, so it reaches the child whole. The trailing space is harmless.
+                    // double quotes, so it reaches the child whole. The trailing space
+                    // is harmless.
                     strCommandLineArgs += (argument.Contains(" ") ? "\"" + argument + "\"" : argument) + " ";
                 }
 

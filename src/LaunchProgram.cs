@@ -38,7 +38,7 @@ namespace LaunchPortPS
                 string strDirectory = Path.GetDirectoryName(strExecutableLocation);
 
                 InstalledPowerShellVersion PSInstallVersion = PSHelper.GetInstalledVersion();
-                bool PSFound = (PSInstallVersion == InstalledPowerShellVersion.NOTINSTALLED) ? false : true;
+                bool PSFound = PSInstallVersion != InstalledPowerShellVersion.NOTINSTALLED;
                 ProcessStartInfo psi = null;
                 if (PSFound)
                 {

@@ -50,7 +50,7 @@ namespace LaunchPortPS
                 else psi = new ProcessStartInfo(strDirectory + "\\pps.exe", strCommandLineArgs);
                 
                 psi.UseShellExecute = false;
-                Process proc = System.Diagnostics.Process.Start(psi);
+                Process proc = Process.Start(psi);
                 // Blocks until the shell exits, so the console stays with the child process.
                 proc.WaitForExit();
             }
